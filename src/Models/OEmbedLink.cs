@@ -1,0 +1,9 @@
+using OEmbedAuto.Models;
+
+namespace OEmbedAuto.Models
+{
+    public class OEmbedLink : OEmbedGeneric
+    {
+
+    }
+}

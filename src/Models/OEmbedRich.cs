@@ -1,0 +1,11 @@
+using OEmbedAuto.Models;
+
+namespace OEmbedAuto.Models
+{
+    public class OEmbedRich : OEmbedGeneric
+    {
+        public string Html { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+    }
+}
