@@ -39,6 +39,15 @@ namespace OEmbedAuto
                     break;
                 }
             }
+
+            for (int x = 0; x < patternArray.Length; x++)
+            {
+                if (patternArray[x] == '?')
+                {
+                    retflag += 1;
+                    break;
+                }
+            }
             
             if (((retflag == 0 || retflag == 1) && (stringArray.Length != patternArray.Length)))
             {
