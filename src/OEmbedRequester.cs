@@ -94,7 +94,7 @@ namespace OEmbedAuto
                 var query = HttpUtility.ParseQueryString(endpointUrl.Query);
 
                 if (string.IsNullOrEmpty(query["url"]))
-                    query.Add("url", Uri.EscapeDataString(embedUrl));
+                    query.Add("url", embedUrl);
 
                 if (string.IsNullOrEmpty(query["format"]))
                     query.Add("format", "json");
@@ -105,7 +105,7 @@ namespace OEmbedAuto
                 if (maxHeight.HasValue)
                     query.Add("maxheight", maxHeight.Value.ToString());
 
-                string requestUrl = endpointUrl.GetLeftPart(UriPartial.Path) + "?" + query.AllKeys.Select(key => key + "=" + query[key]).Aggregate((a, b) => a + "&" + b);
+                string requestUrl = endpointUrl.GetLeftPart(UriPartial.Path) + "?" + query.AllKeys.Select(key => key + "=" + Uri.EscapeDataString(query[key])).Aggregate((a, b) => a + "&" + b);
 
                 using (var hc = new HttpClient())
                 {

@@ -89,7 +89,7 @@ namespace OEmbedAuto
                     {
                         if (patternArray[x] != '*')
                         {
-                            if (patternArray[x] != stringArray[x])
+                            if (x >= stringArray.Length || patternArray[x] != stringArray[x])
                             {
                                 return false;//if no star, then just compare
                             }
@@ -106,7 +106,7 @@ namespace OEmbedAuto
                     {
                         if (patternArray[(patternArray.Length - 1) - y] != '*')
                         {
-                            if (patternArray[(patternArray.Length - 1) - y] != stringArray[stringArray.Length - 1 - y])
+                            if (y >= stringArray.Length || patternArray[(patternArray.Length - 1) - y] != stringArray[stringArray.Length - 1 - y])
                             {
                                 return false;
                             }
@@ -118,6 +118,10 @@ namespace OEmbedAuto
                         }
                     }
 
+                    if (stringArray.Length < startIndex + endIndex)
+                    {
+                        return false;
+                    }
                     left = new char[stringArray.Length - startIndex - endIndex];
                     right = new char[patternArray.Length - startIndex - endIndex];
 
@@ -181,7 +185,7 @@ namespace OEmbedAuto
                     {
                         if (patternArray[x] != '*')
                         {
-                            if (patternArray[x] != stringArray[x] && patternArray[x] != '?')
+                            if (x >= stringArray.Length || (patternArray[x] != stringArray[x] && patternArray[x] != '?'))
                             {
                                 return false;
                             }
@@ -196,7 +200,7 @@ namespace OEmbedAuto
                     {
                         if (patternArray[(patternArray.Length - 1) - y] != '*')
                         {
-                            if (patternArray[(patternArray.Length - 1) - y] != stringArray[stringArray.Length - 1 - y] && patternArray[(patternArray.Length - 1 - y)] != '?')
+                            if (y >= stringArray.Length || (patternArray[(patternArray.Length - 1) - y] != stringArray[stringArray.Length - 1 - y] && patternArray[(patternArray.Length - 1 - y)] != '?'))
                             {
                                 return false;
                             }
@@ -206,6 +210,10 @@ namespace OEmbedAuto
                             endIndex = y;
                             break;
                         }
+                    }
+                    if (stringArray.Length < startIndex + endIndex)
+                    {
+                        return false;
                     }
                     left = new char[stringArray.Length - startIndex - endIndex];
                     right = new char[patternArray.Length - startIndex - endIndex];

@@ -30,8 +30,8 @@ namespace OEmbedAuto.Models
                         Thumbnail_height = Thumbnail_height,
 
                         Url = Url,
-                        Width = Width.Value,
-                        Height = Height.Value,
+                        Width = Width ?? -1,
+                        Height = Height ?? -1,
                     };
                 case "video":
                     return new OEmbedVideo()
@@ -49,8 +49,8 @@ namespace OEmbedAuto.Models
                         Thumbnail_height = Thumbnail_height,
 
                         Html = Html,
-                        Width = Width.Value,
-                        Height = Height.Value,
+                        Width = Width ?? -1,
+                        Height = Height ?? -1,
                     };
                 case "link":
                     return new OEmbedLink()

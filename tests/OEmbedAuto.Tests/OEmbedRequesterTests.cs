@@ -32,6 +32,7 @@ namespace OEmbedAuto.Tests
             Assert.Equal(new Uri("https://vimeo.com/api/oembed.json"), await requester.GetEndpointUrl("https://vimeo.com/76979871"));
             Assert.Equal(new Uri("https://web.microsoftstream.com/oembed"), await requester.GetEndpointUrl("https://contoso.microsoftstream.com/video/42"));
             Assert.Null(await requester.GetEndpointUrl("https://example.com/page"));
+            Assert.Null(await requester.GetEndpointUrl("https://youtu.be"));
         }
 
         [Fact]
@@ -59,6 +60,7 @@ namespace OEmbedAuto.Tests
             Assert.Equal(640, video.Width);
             Assert.Equal(360, video.Height);
             Assert.Contains("<iframe", video.Html);
+            Assert.Contains(WebUtility.HtmlEncode(Site + "video/clip?a=1&b=2"), (await requester.GetEmbed<OEmbedVideo>(Site + "video/clip?a=1&b=2", true)).Html);
 
             Assert.IsType<OEmbedLink>(await requester.GetEmbed(Site + "link/article", true));
 

@@ -15,6 +15,7 @@ namespace OEmbedAuto.Tests
             Assert.False("abd".EqualsWildcard("a?c"));
             Assert.True("a1c-x".EqualsWildcard("a?c*"));
             Assert.False("a1d-x".EqualsWildcard("a?c*"));
+            Assert.False("a".EqualsWildcard("a?c*"));
 
             Assert.True("https://YouTu.be/X".EqualsWildcard("https://youtu.be/*", ignoreCase: true));
             Assert.False("https://YouTu.be/X".EqualsWildcard("https://youtu.be/*", ignoreCase: false));
