@@ -1,3 +1,4 @@
+using HtmlAgilityPack;
 using Newtonsoft.Json;
 using OEmbedAuto.Domain;
 using OEmbedAuto.Models;
@@ -9,7 +10,6 @@ using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Web;
-using AgilityHtml = HtmlAgilityPack;
 
 namespace OEmbedAuto
 {
@@ -70,7 +70,7 @@ namespace OEmbedAuto
                     if (httpResponse.IsSuccessStatusCode)
                     {
                         var contentStream = await httpResponse.Content.ReadAsStreamAsync();
-                        var htmlDoc = new AgilityHtml.HtmlDocument();
+                        var htmlDoc = new HtmlDocument();
                         htmlDoc.Load(contentStream);
 
                         var oEmbedLink = htmlDoc.DocumentNode.SelectSingleNode("//link[@type='application/json+oembed']");
