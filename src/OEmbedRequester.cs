@@ -119,8 +119,7 @@ namespace OEmbedAuto
                         using (JsonReader reader = new JsonTextReader(sr))
                         {
                             var serializer = new JsonSerializer();
-                            var response = serializer.Deserialize<OEmbedResponse>(reader);
-                            return response;
+                            return serializer.Deserialize<OEmbedResponse>(reader);
                         }
                     }
 
