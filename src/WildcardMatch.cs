@@ -12,7 +12,7 @@ namespace OEmbedAuto
         public static bool EqualsWildcard(this string text, string wildcardString)
         {
             bool result = true;
-            byte retflag = 0;
+            byte wildcardFlags = 0;
             char[] stringArray;
             char[] patternArray;
             char[] left;
@@ -35,7 +35,7 @@ namespace OEmbedAuto
             {
                 if (patternArray[x] == '*')
                 {
-                    retflag += 2;
+                    wildcardFlags += 2;
                     break;
                 }
             }
@@ -44,17 +44,17 @@ namespace OEmbedAuto
             {
                 if (patternArray[x] == '?')
                 {
-                    retflag += 1;
+                    wildcardFlags += 1;
                     break;
                 }
             }
             
-            if (((retflag == 0 || retflag == 1) && (stringArray.Length != patternArray.Length)))
+            if (((wildcardFlags == 0 || wildcardFlags == 1) && (stringArray.Length != patternArray.Length)))
             {
                 return false;
             }
             
-            switch (retflag)
+            switch (wildcardFlags)
             {
                 case 0:
                     //no * in the wildcard pattern
@@ -139,16 +139,16 @@ namespace OEmbedAuto
                     {
                         if (right[z] == '*')
                         {
-                            if ((z - leftIndex) > 0)
+                            if ((z - rightIndex) > 0)
                             {
-                                char[] temp = new char[z - leftIndex];
+                                char[] temp = new char[z - rightIndex];
                                 for (int y = 0; y < temp.Length; y++)
                                 {
-                                    temp[y] = right[leftIndex + y];
+                                    temp[y] = right[rightIndex + y];
                                 }
                                 matches.Add(temp);
                             }
-                            leftIndex = z + 1;//set our start of the next match to after this artist
+                            rightIndex = z + 1;//set our start of the next match to after this asterisk
                         }
                     }
 
@@ -156,21 +156,21 @@ namespace OEmbedAuto
                     {
                         for (int f = 0; f < matches[z].Length; f++)
                         {
-                            if (((matches[z].Length - 1) - f) > ((left.Length - 1) - rightIndex))
+                            if (((matches[z].Length - 1) - f) > ((left.Length - 1) - leftIndex))
                             {
                                 return false;//no chance of it being there if pattern is longer.
                             }
 
-                            if (matches[z][f] != left[rightIndex + f])
+                            if (matches[z][f] != left[leftIndex + f])
                             {
-                                rightIndex += 1;//increment to the next char for the left side.
+                                leftIndex += 1;//increment to the next char for the left side.
                                 f = -1;//start our search through this match over since we found a miss
                             }
                             else
                             {
                                 if (f == matches[z].Length - 1)
                                 {
-                                    rightIndex += matches[z].Length;//increment to the next chunk...
+                                    leftIndex += matches[z].Length;//increment to the next chunk...
                                 }
                             }
                         }
@@ -231,37 +231,37 @@ namespace OEmbedAuto
                     {
                         if (right[z] == '*')
                         {
-                            if ((z - leftIndex) > 0)
+                            if ((z - rightIndex) > 0)
                             {
-                                char[] temp = new char[z - leftIndex];
+                                char[] temp = new char[z - rightIndex];
                                 for (int y = 0; y < temp.Length; y++)
                                 {
-                                    temp[y] = right[leftIndex + y];
+                                    temp[y] = right[rightIndex + y];
                                 }
                                 matches.Add(temp);
                             }
-                            leftIndex = z + 1;//set our start of the next match to after this artist
+                            rightIndex = z + 1;//set our start of the next match to after this asterisk
                         }
                     }
                     for (int z = 0; z < matches.Count; z++)
                     {
                         for (int f = 0; f < matches[z].Length; f++)
                         {
-                            if (((matches[z].Length - 1) - f) > ((left.Length - 1) - rightIndex))
+                            if (((matches[z].Length - 1) - f) > ((left.Length - 1) - leftIndex))
                             {
                                 return false;//no chance of it being there if pattern is longer.
                             }
 
-                            if (matches[z][f] != '?' && matches[z][f] != left[rightIndex + f])
+                            if (matches[z][f] != '?' && matches[z][f] != left[leftIndex + f])
                             {
-                                rightIndex += 1;//increment to the next char for the left side.
+                                leftIndex += 1;//increment to the next char for the left side.
                                 f = -1;//start our search through this match over since we found a miss
                             }
                             else
                             {
                                 if (f == matches[z].Length - 1)
                                 {
-                                    rightIndex += matches[z].Length;//increment to the next chunk...
+                                    leftIndex += matches[z].Length;//increment to the next chunk...
                                 }
                             }
                         }
